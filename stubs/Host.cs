@@ -34,6 +34,10 @@ namespace UnityEngine
             Out?.WriteLine(line);
         }
 
+        /// <summary>Active objects in creation order.</summary>
+        public static List<GameObject> Objects => objects.Where(g => g.activeInHierarchy).ToList();
+        public static List<Component> Components(GameObject g) => g.components.ToList();
+
         public static void RegisterScene(string name, Action builder) { scenes[name] = builder; }
 
         /// <summary>Destroys everything and clears input, time, log and the random seed.</summary>
