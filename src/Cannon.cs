@@ -80,8 +80,8 @@ public class Cannon : MonoBehaviour
         GameObject cannonball = Instantiate(cannonBall, cannonSpawnLocation(), Quaternion.identity);
         cannonball.SetActive(true);
         CannonBall cb = cannonball.GetComponent<CannonBall>();
-        // The front cannon (1) spawns a ball but gives it no launch force here.
-        if (localCannonPos == 2)
+        // The front cannon (1) fires along its right axis as the right cannon does.
+        if (localCannonPos == 1 || localCannonPos == 2)
         {
             cb.launch(transform.right * launchSpeed, transform.parent.position, atk);
         }

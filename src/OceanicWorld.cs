@@ -1,9 +1,9 @@
 /*
  * Holds the world's wind as a static vector that the ship, sail, flag and air scripts read
  * directly, and counts spawned air bubbles. Awake picks the wind once per scene load, with each
- * component between -500 and 500, and resets airCount. airBubbleCreation spawns bubbles upwind of
- * the player until airBubbleAmount are alive. Each bubble decrements airCount when it destroys
- * itself.
+ * component between -500 and 500, and resets airCount. Each physics step airBubbleCreation spawns
+ * bubbles upwind of the player until airBubbleAmount are alive. Each bubble decrements airCount
+ * when it destroys itself.
  */
 using UnityEngine;
 
@@ -33,6 +33,7 @@ public class OceanicWorld : MonoBehaviour
     }
 
     private void FixedUpdate() {
+        airBubbleCreation();
     }
     private void airBubbleCreation(){ 
         if(airCount < airBubbleAmount){

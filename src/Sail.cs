@@ -4,7 +4,7 @@
  * scaled by sailScale, which the mouse wheel adjusts. It locks rotation while Space is held and
  * snaps the sail back when it turns past the parent's axis. moveBoat splits the wind into a drag
  * part along the wind and a lift part perpendicular to it, weighted by the sail's angle to the
- * wind, and projects the total onto the ship's forward axis.
+ * wind, and pushes parentBody with the total projected onto the ship's forward axis.
  */
 using UnityEngine;
 
@@ -40,6 +40,7 @@ public class Sail : MonoBehaviour
             body.freezeRotation = false;
         }
         body.AddTorque(verticalTwo * -10f  * Time.deltaTime *sailScale );
+        moveBoat();
         // Depending on the quadrant, the sail is rotated so that its right axis (or its left axis
         // in this branch) lines up with the parent's right axis.
         if(signedAngle <= -90 && signedAngle >= -180f){
@@ -75,6 +76,7 @@ public class Sail : MonoBehaviour
         // Vector projection of Ftot onto the ship's up axis: the dot product divided by the
         // squared length, times the axis.
         Vector2 comp =  transform.parent.up *Vector2.Dot(Ftot, transform.parent.up)/ transform.parent.up.sqrMagnitude;
+        parentBody.AddForce(comp);
     }
 
 }

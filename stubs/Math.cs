@@ -90,7 +90,7 @@ namespace UnityEngine
         internal Quaternion(float angle) { this.angle = angle; }
         public static Quaternion identity => new Quaternion(0);
         public static Quaternion Euler(float x, float y, float z) => new Quaternion(z);
-        public override string ToString() => $"{Mathf.Repeat(angle, 360):F1}";
+        public override string ToString() => $"{Mathf.Repeat(angle + 180, 360) - 180:F1}";
     }
 
     public struct Color
@@ -127,6 +127,7 @@ namespace UnityEngine
     public static class Mathf
     {
         public const float PI = (float)Math.PI;
+        internal const float Rad2Deg = 180 / PI;
         public static float Abs(float f) => Math.Abs(f);
         public static int Abs(int i) => Math.Abs(i);
         public static float Sin(float f) => (float)Math.Sin(f);

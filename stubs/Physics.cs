@@ -1,5 +1,5 @@
 // Stand-in for Unity's 2D physics: Rigidbody2D, Collider2D/BoxCollider2D, Collision2D and Physics2D.
-// A step integrates forces, drag and torque into dynamic bodies (no gravity, no collision response),
+// A step integrates forces, drag and torque (over the box's inertia) into dynamic bodies (no gravity, no collision response),
 // then reports overlapping axis-aligned boxes as trigger or collision messages as Unity does.
 using System;
 using System.Collections.Generic;
@@ -35,6 +35,16 @@ namespace UnityEngine
         public void AddTorque(float t) { torque += t; }
         public void MovePosition(Vector2 p) { moveTo = p; }
 
+        /// <summary>A box's moment of inertia from the body's own box (1x1 without one), as Unity derives it from the shape.</summary>
+        float Inertia
+        {
+            get
+            {
+                Vector2 s = GetComponent<BoxCollider2D>()?.bounds.size ?? new Vector2(1, 1);
+                return mass * (s.x * s.x + s.y * s.y) / 12;
+            }
+        }
+
         internal void Integrate(float dt)
         {
             Vector2 f = force;
@@ -49,7 +59,7 @@ namespace UnityEngine
             velocity *= 1 / (1 + dt * drag);
             position += velocity * dt;
             if (freezeRotation) return;
-            if (bodyType == RigidbodyType2D.Dynamic) angularVelocity += t / mass * dt;
+            if (bodyType == RigidbodyType2D.Dynamic) angularVelocity += t / Inertia * Mathf.Rad2Deg * dt;
             angularVelocity *= 1 / (1 + dt * drag);
             transform.localAngle += angularVelocity * dt;
         }

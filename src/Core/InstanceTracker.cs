@@ -31,6 +31,7 @@ namespace Core
                 // Removes the entry by moving the last entry into this slot and dropping the tail,
                 // which takes constant time but does not keep list order.
                 Instances[instanceIndex] = Instances[lastIndex];
+                (Instances[instanceIndex] as InstanceTracker<T>).instanceIndex = instanceIndex;
                 Instances.RemoveAt(lastIndex);
             }
         }
