@@ -163,10 +163,10 @@ public static class Scenes
         GameObject box = Obj("Dialogue Box", 0, 0, manager);
         Text text = Add<Text>(box);
         box.SetActive(false);
-        Add<DialogueManager>(manager, d => { d.dBox = box; d.dText = text; d.dialogLines = new[] { "..." }; });
+        DialogueManager dialogue = Add<DialogueManager>(manager, d => { d.dBox = box; d.dText = text; d.dialogLines = new[] { "..." }; });
         GameObject holder = Obj("Talk Zone", 0, 0, talk);
         Box(holder, 3, 3, true);
-        Add<DialogueHolder>(holder, h => h.dialogueLines = new[] { "Ahoy, little rocket.", "Pirates took the island.", "Mind the ship on the shore." });
+        Add<DialogueHolder>(holder, h => { h.dMan = dialogue; h.dialogueLines = new[] { "Ahoy, little rocket.", "Pirates took the island.", "Mind the ship on the shore." }; });
 
         GameObject ui = Obj("UI", 0, 0);
         Add<UIManager>(ui);
