@@ -29,10 +29,10 @@ public class moveToPointFSM : StateMachineBehaviour
     }
    override public void OnStateUpdate(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
     {
-        // Lerp clamps t to 1, so the piece lands exactly on the target; with duration 0.5 it is
-        // halfway at time 0.25.
-        animator.gameObject.transform.position = Vector2.Lerp(startPosition, positionToMoveTo, time/duration);
+        // Time advances before the move, so the update that reaches duration puts the piece on the
+        // target (Lerp clamps t to 1); with duration 0.5 it is halfway at time 0.25.
         time += Time.deltaTime;
+        animator.gameObject.transform.position = Vector2.Lerp(startPosition, positionToMoveTo, time/duration);
         if(time >= duration){
             animator.SetTrigger("Reached");
         }
