@@ -250,6 +250,14 @@ public class IslandTests
     }
 
     [Fact]
+    public void OnlyPunchManAndBowManGetAttacks()
+    {
+        Assert.Empty(EnemyAttackBank.generateAttackDict("Villager"));
+        Assert.Equal(new[] { "punch" }, EnemyAttackBank.generateAttackDict("Punch Man").Keys);
+        Assert.Equal(new[] { "punch", "shot" }, EnemyAttackBank.generateAttackDict("Bow Man").Keys);
+    }
+
+    [Fact]
     public void TheDoorLoadsTheVillage()
     {
         Load("island");
