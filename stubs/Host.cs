@@ -27,6 +27,9 @@ namespace UnityEngine
         /// <summary>Where log lines are printed; null prints nothing.</summary>
         public static System.IO.TextWriter Out = Console.Out;
 
+        /// <summary>The components of type T on active objects, in creation order.</summary>
+        internal static List<T> Active<T>() => objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<T>().ToList();
+
         internal static void Print(string line)
         {
             line = $"[frame {Frame}] {line}";
@@ -54,7 +57,7 @@ namespace UnityEngine
 
         static void Clear()
         {
-            foreach (Behaviour b in objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<Behaviour>().ToList()) b.Disable();
+            foreach (Behaviour b in Active<Behaviour>()) b.Disable();
             foreach (GameObject g in objects) { g.destroyed = true; foreach (Component c in g.components) c.destroyed = true; }
             objects.Clear();
             destroyQueue.Clear();
@@ -84,7 +87,7 @@ namespace UnityEngine
         }
 
         static List<MonoBehaviour> Live() =>
-            objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<MonoBehaviour>().Where(b => b.enabledSelf && !b.destroyed).ToList();
+            Active<MonoBehaviour>().Where(b => b.enabledSelf && !b.destroyed).ToList();
 
         static bool Alive(Behaviour b) => !b.destroyed && b.enabledSelf && b.gameObject.activeInHierarchy;
 
@@ -107,7 +110,7 @@ namespace UnityEngine
                 if (co.owner.destroyed || !co.owner.gameObject.activeInHierarchy) { coroutines.Remove(co); continue; }
                 Guard(co.Advance);
             }
-            foreach (Animator a in objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<Animator>().ToList())
+            foreach (Animator a in Active<Animator>())
                 if (Alive(a)) Guard(a.Tick);
             Pass("LateUpdate");
             EndOfFrame();
@@ -117,7 +120,7 @@ namespace UnityEngine
         static void MouseDown()
         {
             Vector2 p = Input.mousePosition;
-            Collider2D hit = objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<Collider2D>()
+            Collider2D hit = Active<Collider2D>()
                 .Where(c => c.enabledSelf && !c.destroyed && c.bounds.Contains(p)).OrderBy(c => c.id).LastOrDefault();
             if (hit != null) SendToObject(hit.gameObject, "OnMouseDown");
         }
@@ -125,7 +128,7 @@ namespace UnityEngine
         internal static bool PointerOverSprite()
         {
             Vector2 p = Input.mousePosition;
-            return objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<SpriteRenderer>()
+            return Active<SpriteRenderer>()
                 .Any(s => s.enabledSelf && !s.destroyed && s.bounds.Contains(p));
         }
 

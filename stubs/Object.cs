@@ -38,7 +38,7 @@ namespace UnityEngine
         }
 
         public static T FindObjectOfType<T>() where T : Object =>
-            Host.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<T>().FirstOrDefault();
+            Host.Active<T>().FirstOrDefault();
 
         internal Object ShallowCopy() { var o = (Object)MemberwiseClone(); o.id = ++counter; return o; }
 
@@ -136,7 +136,8 @@ namespace UnityEngine
 
     public class Component : Object
     {
-        internal bool awoken;
+        // Lifecycle: Awake ran; OnEnable ran and OnDisable not since (behaviours); Start ran (MonoBehaviours).
+        internal bool awoken, onEnableCalled, started;
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
         public override string name { get => gameObject.name; set => gameObject.name = value; }
@@ -161,7 +162,7 @@ namespace UnityEngine
         {
             var c = (Component)ShallowCopy();
             c.gameObject = owner;
-            c.awoken = false;
+            c.awoken = c.onEnableCalled = c.started = false;
             return c;
         }
 
@@ -177,7 +178,6 @@ namespace UnityEngine
     public class Behaviour : Component
     {
         internal bool enabledSelf = true;
-        internal bool onEnableCalled;
 
         public bool enabled
         {
@@ -204,19 +204,10 @@ namespace UnityEngine
             onEnableCalled = false;
             if (this is MonoBehaviour) Host.Send(this, "OnDisable");
         }
-
-        internal override Component CloneFor(GameObject owner)
-        {
-            var b = (Behaviour)base.CloneFor(owner);
-            b.onEnableCalled = false;
-            return b;
-        }
     }
 
     public class MonoBehaviour : Behaviour
     {
-        internal bool started;
-
         public object StartCoroutine(IEnumerator routine)
         {
             var co = new Host.Coroutine { owner = this };
@@ -224,13 +215,6 @@ namespace UnityEngine
             Host.coroutines.Add(co);
             co.Advance();
             return co;
-        }
-
-        internal override Component CloneFor(GameObject owner)
-        {
-            var m = (MonoBehaviour)base.CloneFor(owner);
-            m.started = false;
-            return m;
         }
     }
 

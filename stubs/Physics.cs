@@ -111,11 +111,10 @@ namespace UnityEngine
 
         internal static void Step()
         {
-            var live = Host.objects.Where(g => g.activeInHierarchy).ToList();
-            foreach (Rigidbody2D body in live.SelectMany(g => g.components).OfType<Rigidbody2D>().Where(b => !b.destroyed).ToList())
+            foreach (Rigidbody2D body in Host.Active<Rigidbody2D>().Where(b => !b.destroyed))
                 body.Integrate(Time.deltaTime);
 
-            var colliders = live.SelectMany(g => g.components).OfType<Collider2D>().Where(c => c.enabledSelf && !c.destroyed).ToList();
+            var colliders = Host.Active<Collider2D>().Where(c => c.enabledSelf && !c.destroyed).ToList();
             var now = new HashSet<(Collider2D, Collider2D)>();
             var messages = new List<Action>();
             for (int i = 0; i < colliders.Count; i++)
