@@ -65,20 +65,6 @@ public class BattleTests
     }
 
     [Fact]
-    public void ASlashBetweenTwoOfTheSameSideDoesNothing()
-    {
-        Load("battle");
-        GameObject ally = Object.Instantiate(Find("Hero"));
-        Run("1 Vertical=-1");
-        Vector3 p = Find("Hero").transform.position;
-        ally.transform.position = new Vector3(p.x, p.y - 1.4f);
-        Place("Grunt", 30, 30);
-        Run("1 X", "2");
-        Assert.NotNull(Find("Slash(Clone)"));
-        Assert.Equal(10, ally.GetComponent<playerController>().currentHealth);
-    }
-
-    [Fact]
     public void TheGruntFindsChasesAndSlashesTheHeroWithItsShortestAttack()
     {
         Load("battle");

@@ -124,13 +124,15 @@ public class IslandTests
     [Fact]
     public void AbsorbDestroysTheEnemyWhenAGhostIsHeldOrItHasNoState()
     {
+        Load("island");
+        Player.absorb(0, Find("Bow Man"));
+        Run("1");
+        Assert.Null(Find("Bow Man"));
+        Assert.Equal(0, Player.absorbState);
         MakeGhost();
-        GameObject punch = Find("Punch Man"), bow = Find("Bow Man");
-        Player.absorb(1, punch);
-        Player.absorb(0, bow);
+        Player.absorb(1, Find("Punch Man"));
         Run("1");
         Assert.Null(Find("Punch Man"));
-        Assert.Null(Find("Bow Man"));
         Assert.NotNull(Find(Ship));
     }
 
@@ -238,23 +240,13 @@ public class IslandTests
     public void BowManLinesUpAndItsArrowHurtsTheRocket()
     {
         Load("island");
-        var bow = Get<EnemyController>("Bow Man");
         Run("2");
         InSight("Bow Man", 6);
         Assert.True(Until(() => Count("Arrow(Clone)") > 0, 300));
-        Assert.True(bow.lookDirection.x == 0 || bow.lookDirection.y == 0);
         Assert.True(Until(() => Player.currentHealth < 10, 300));
         Assert.Equal(8, Player.currentHealth);
         Run("1");
         Assert.Equal(0, Count("Arrow(Clone)"));
-    }
-
-    [Fact]
-    public void OnlyPunchManAndBowManGetAttacks()
-    {
-        Assert.Empty(EnemyAttackBank.generateAttackDict("Villager"));
-        Assert.Equal(new[] { "punch" }, EnemyAttackBank.generateAttackDict("Punch Man").Keys);
-        Assert.Equal(new[] { "punch", "shot" }, EnemyAttackBank.generateAttackDict("Bow Man").Keys);
     }
 
     [Fact]

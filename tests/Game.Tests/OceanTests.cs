@@ -99,20 +99,19 @@ public class OceanTests
     [Fact]
     public void ABubbleInASailColliderPushesTheShip()
     {
-        Vector2 Pushed(bool colliders)
+        Vector2 Pushed(float outside)
         {
             Load("ocean");
             Assert.True(Until(() => Count("Air(Clone)") > 0, 10));
-            foreach (SailCollider side in Host.Objects.Select(g => g.GetComponent<SailCollider>()).Where(s => s != null)) side.enabled = colliders;
             GameObject bubble = Find("Air(Clone)");
             for (int i = 0; i < 10; i++)
             {
-                bubble.transform.position = Find("Sail Right").transform.position;
+                bubble.transform.position = Find("Sail Right").transform.position + new Vector3(outside, 0);
                 Run("1");
             }
             return ShipBody.velocity;
         }
-        Assert.True((Pushed(true) - Pushed(false)).magnitude > 0.1f);
+        Assert.True((Pushed(0) - Pushed(2)).magnitude > 0.1f);
     }
 
     [Fact]

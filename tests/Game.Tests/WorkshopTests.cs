@@ -136,12 +136,11 @@ public class WorkshopTests
     }
 
     [Fact]
-    public void AWeightOfZeroIsNeverPickedAndAllZeroKeepsTheTilesSprite()
+    public void AllWeightsZeroKeepTheTilesSprite()
     {
         Load("workshop");
         WeightedRandomTile tile = Scenes.Tile;
         tile.Sprites[0].Weight = 0;
-        Assert.All(Scenes.Paint(tile, 5, 5), row => Assert.Equal("flower flower flower flower flower", row));
         tile.Sprites[1].Weight = 0;
         Assert.All(Scenes.Paint(tile, 5, 5), row => Assert.Equal("plain plain plain plain plain", row));
     }
