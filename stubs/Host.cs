@@ -20,8 +20,8 @@ namespace UnityEngine
         static string pendingScene;
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 
-        /// <summary>Frames run since the last Reset.</summary>
-        public static int Frame { get; private set; }
+        // Frames run since the last Reset.
+        static int Frame;
         /// <summary>Every line logged since the last Reset, as printed.</summary>
         public static readonly List<string> Log = new List<string>();
         /// <summary>Where log lines are printed; null prints nothing.</summary>
@@ -108,7 +108,7 @@ namespace UnityEngine
             foreach (Coroutine co in coroutines.ToList())
             {
                 if (co.owner.destroyed || !co.owner.gameObject.activeInHierarchy) { coroutines.Remove(co); continue; }
-                Guard(co.Advance);
+                if (co.startFrame < Frame) Guard(co.Advance);
             }
             foreach (Animator a in Active<Animator>())
                 if (Alive(a)) Guard(a.Tick);
@@ -215,6 +215,8 @@ namespace UnityEngine
         internal class Coroutine
         {
             internal MonoBehaviour owner;
+            // A coroutine first resumes in the frame after the one it started in.
+            internal readonly int startFrame = Frame;
             internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
 
             /// <summary>Runs to the next yield; a yielded IEnumerator runs through first.</summary>

@@ -18,7 +18,6 @@ namespace UnityEngine
 
         public static void Destroy(Object obj) { if (obj != null) Host.destroyQueue.Add(obj); }
 
-        public static T Instantiate<T>(T original) where T : Object => Clone(original, null, null, null);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => Clone(original, position, rotation, null);
         public static T Instantiate<T>(T original, Transform parent) where T : Object => Clone(original, null, null, parent);
 
@@ -49,7 +48,6 @@ namespace UnityEngine
             return ReferenceEquals(a, b);
         }
         public static bool operator !=(Object a, Object b) => !(a == b);
-        public static implicit operator bool(Object o) => o != null;
         public override bool Equals(object o) => ReferenceEquals(this, o);
         public override int GetHashCode() => id;
         public override string ToString() => name;
@@ -141,7 +139,6 @@ namespace UnityEngine
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
         public override string name { get => gameObject.name; set => gameObject.name = value; }
-        public string tag => gameObject.tag;
 
         public T GetComponent<T>() => gameObject.GetComponent<T>();
 

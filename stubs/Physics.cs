@@ -1,13 +1,14 @@
 // Stand-in for Unity's 2D physics: Rigidbody2D, Collider2D/BoxCollider2D, Collision2D and Physics2D.
-// A step integrates forces, drag and torque (over the box's inertia) into dynamic bodies (no gravity, no collision response),
-// then reports overlapping axis-aligned boxes as trigger or collision messages as Unity does.
+// A step integrates forces, drag and torque (over the box's inertia) into dynamic bodies (no
+// gravity, no collision response), then reports overlapping axis-aligned boxes as trigger or
+// collision messages as Unity does.
 using System;
 using System.Collections.Generic;
 using System.Linq;
 
 namespace UnityEngine
 {
-    public enum RigidbodyType2D { Dynamic, Kinematic, Static }
+    public enum RigidbodyType2D { Dynamic, Static }
     public enum ForceMode2D { Force, Impulse }
 
     public class Rigidbody2D : Component
@@ -27,7 +28,7 @@ namespace UnityEngine
 
         public void AddForce(Vector2 f, ForceMode2D mode = ForceMode2D.Force)
         {
-            if (mode == ForceMode2D.Impulse) velocity += f / mass;
+            if (mode == ForceMode2D.Impulse) velocity += f * (1 / mass);
             else force += f;
         }
 
@@ -55,11 +56,11 @@ namespace UnityEngine
             moveTo = null;
             if (bodyType == RigidbodyType2D.Static) return;
             if (target.HasValue) { position = target.Value; return; }
-            if (bodyType == RigidbodyType2D.Dynamic) velocity += f / mass * dt;
+            velocity += f * (dt / mass);
             velocity *= 1 / (1 + dt * drag);
             position += velocity * dt;
             if (freezeRotation) return;
-            if (bodyType == RigidbodyType2D.Dynamic) angularVelocity += t / Inertia * Mathf.Rad2Deg * dt;
+            angularVelocity += t / Inertia * Mathf.Rad2Deg * dt;
             angularVelocity *= 1 / (1 + dt * drag);
             transform.localAngle += angularVelocity * dt;
         }
@@ -99,11 +100,7 @@ namespace UnityEngine
         static readonly HashSet<(Collider2D, Collider2D)> ignored = new HashSet<(Collider2D, Collider2D)>();
         static HashSet<(Collider2D, Collider2D)> contacts = new HashSet<(Collider2D, Collider2D)>();
 
-        public static void IgnoreCollision(Collider2D a, Collider2D b, bool ignore = true)
-        {
-            var key = Key(a, b);
-            if (ignore) ignored.Add(key); else ignored.Remove(key);
-        }
+        public static void IgnoreCollision(Collider2D a, Collider2D b) { ignored.Add(Key(a, b)); }
 
         static (Collider2D, Collider2D) Key(Collider2D a, Collider2D b) => a.id < b.id ? (a, b) : (b, a);
 

@@ -271,9 +271,11 @@ public static class Scenes
         boom.AddTransition("Fly", "Boom", trigger: "Hit");
         boom.AddTransition("Boom", "Done", exitTime: 0.5f);
         ball.SetActive(false);
-        foreach (var (name, x, y) in new[] { ("Front Cannon", 0f, 1.2f), ("Right Cannon", 0.6f, 0f), ("Left Cannon", -0.6f, 0f) })
+        // The front cannon is turned a quarter so that its right axis, along which it fires, points ahead.
+        foreach (var (name, x, y, angle) in new[] { ("Front Cannon", 0f, 1.2f, 90f), ("Right Cannon", 0.6f, 0f, 0f), ("Left Cannon", -0.6f, 0f, 0f) })
         {
             GameObject cannon = Obj(name, x, y, ship);
+            cannon.transform.localRotation = Quaternion.Euler(0, 0, angle);
             Look(cannon);
             Add<Cannon>(cannon, c => { c.cannonBall = ball; c.baseColor = Color.white; c.atk = 4; c.launchSpeed = 7000; c.cooldown = 1; });
         }

@@ -30,7 +30,7 @@ public class IslandTests
     {
         Animator a = Get<Animator>(enemy);
         Vector2 look = new Vector2(a.GetFloat("Look X"), a.GetFloat("Look Y"));
-        Vector2 axis = Mathf.Abs(look.x) > Mathf.Abs(look.y) ? new Vector2(Mathf.Sign(look.x), 0) : new Vector2(0, Mathf.Sign(look.y));
+        Vector2 axis = Mathf.Abs(look.x) > Mathf.Abs(look.y) ? new Vector2(System.Math.Sign(look.x), 0) : new Vector2(0, System.Math.Sign(look.y));
         Vector2 p = Find(enemy).transform.position;
         Place(Rocket, p.x + axis.x * distance, p.y + axis.y * distance);
     }
@@ -277,7 +277,7 @@ public class IslandTests
     {
         Load("island");
         FadingSprite palm = Get<FadingSprite>("Palm");
-        FadingSprite a = Object.Instantiate(palm), b = Object.Instantiate(palm);
+        FadingSprite a = Object.Instantiate(palm, palm.transform.position, Quaternion.identity), b = Object.Instantiate(palm, palm.transform.position, Quaternion.identity);
         palm.enabled = false;
         b.enabled = false;
         Assert.Equal(new[] { a }, FadingSprite.Instances);

@@ -38,7 +38,7 @@ public class OceanTests
         Load("ocean");
         Run("50");
         Assert.True(Vector2.Dot(ShipBody.velocity, OceanicWorld.wind) > 0);
-        Assert.Equal(Mathf.Sign(Vector2.SignedAngle(Find("Ship").transform.up, OceanicWorld.wind)), Mathf.Sign(ShipBody.angularVelocity));
+        Assert.Equal(System.Math.Sign(Vector2.SignedAngle(Find("Ship").transform.up, OceanicWorld.wind)), System.Math.Sign(ShipBody.angularVelocity));
         Assert.False(Get<AudioSource>("Ship").isPlaying);
         float drift = Forward;
         Load("ocean");
@@ -118,13 +118,13 @@ public class OceanTests
     public void EachCannonFiresOnItsKeyAndGreysWhileReloading()
     {
         Load("ocean");
-        Vector3 right = Find("Ship").transform.right;
-        foreach (var (key, cannon, side) in new[] { ("Space", "Front Cannon", 1), ("E", "Left Cannon", -1), ("Q", "Right Cannon", 1) })
+        Vector3 up = Find("Ship").transform.up, right = Find("Ship").transform.right;
+        foreach (var (key, cannon, along) in new[] { ("Space", "Front Cannon", up), ("E", "Left Cannon", -right), ("Q", "Right Cannon", right) })
         {
             Run("1 " + key);
             GameObject ball = Host.Objects.Last(g => g.name == "Cannonball(Clone)");
             Run("1");
-            Assert.True(Vector2.Dot(ball.GetComponent<Rigidbody2D>().velocity, right) * side > 10);
+            Assert.True(Vector2.Dot(ball.GetComponent<Rigidbody2D>().velocity, along) > 10);
             Assert.Equal(Color.gray, Get<SpriteRenderer>(cannon).color);
         }
         Run("60");

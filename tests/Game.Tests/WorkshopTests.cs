@@ -114,11 +114,11 @@ public class WorkshopTests
     public void TheDemoBallDiesWithItsFeedbackAndTheGhostLeavesWhenItsClipEnds()
     {
         Load("workshop");
-        Run("80");
+        Run("100");
         Assert.Null(Find("DemoGhost"));
         Assert.NotNull(Find("DemoBall"));
         Assert.False(Logged("feedbacks played"));
-        Run("30");
+        Run("1");
         Assert.Null(Find("DemoBall"));
         Assert.True(Logged("Ball Feedbacks: feedbacks played"));
     }
