@@ -29,6 +29,8 @@ namespace UnityEngine
 
         /// <summary>The components of type T on active objects, in creation order.</summary>
         internal static List<T> Active<T>() => objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<T>().ToList();
+        /// <summary>The enabled, not destroyed behaviours of type T on active objects, in creation order.</summary>
+        internal static List<T> Enabled<T>() where T : Behaviour => Active<T>().Where(b => b.enabledSelf && !b.destroyed).ToList();
 
         internal static void Print(string line)
         {
@@ -86,20 +88,17 @@ namespace UnityEngine
             for (int i = 0; i < frames; i++) RunFrame();
         }
 
-        static List<MonoBehaviour> Live() =>
-            Active<MonoBehaviour>().Where(b => b.enabledSelf && !b.destroyed).ToList();
-
         static bool Alive(Behaviour b) => !b.destroyed && b.enabledSelf && b.gameObject.activeInHierarchy;
 
         static void Pass(string message)
         {
-            foreach (MonoBehaviour b in Live()) if (Alive(b)) Send(b, message);
+            foreach (MonoBehaviour b in Enabled<MonoBehaviour>()) if (Alive(b)) Send(b, message);
         }
 
         static void RunFrame()
         {
             Frame++;
-            foreach (MonoBehaviour b in Live())
+            foreach (MonoBehaviour b in Enabled<MonoBehaviour>())
                 if (!b.started && Alive(b)) { b.started = true; Send(b, "Start"); }
             Pass("FixedUpdate");
             Physics2D.Step();
@@ -120,16 +119,14 @@ namespace UnityEngine
         static void MouseDown()
         {
             Vector2 p = Input.mousePosition;
-            Collider2D hit = Active<Collider2D>()
-                .Where(c => c.enabledSelf && !c.destroyed && c.bounds.Contains(p)).OrderBy(c => c.id).LastOrDefault();
+            Collider2D hit = Enabled<Collider2D>().Where(c => c.bounds.Contains(p)).OrderBy(c => c.id).LastOrDefault();
             if (hit != null) SendToObject(hit.gameObject, "OnMouseDown");
         }
 
         internal static bool PointerOverSprite()
         {
             Vector2 p = Input.mousePosition;
-            return Active<SpriteRenderer>()
-                .Any(s => s.enabledSelf && !s.destroyed && s.bounds.Contains(p));
+            return Enabled<SpriteRenderer>().Any(s => s.bounds.Contains(p));
         }
 
         static void EndOfFrame()

@@ -111,7 +111,7 @@ namespace UnityEngine
             foreach (Rigidbody2D body in Host.Active<Rigidbody2D>().Where(b => !b.destroyed))
                 body.Integrate(Time.deltaTime);
 
-            var colliders = Host.Active<Collider2D>().Where(c => c.enabledSelf && !c.destroyed).ToList();
+            var colliders = Host.Enabled<Collider2D>();
             var now = new HashSet<(Collider2D, Collider2D)>();
             var messages = new List<Action>();
             for (int i = 0; i < colliders.Count; i++)
