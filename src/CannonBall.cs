@@ -38,8 +38,9 @@ public class CannonBall : MonoBehaviour
 
     void OnCollisionEnter2D(Collision2D collision)
     {
-        // Balls hitting each other neither deal damage nor explode.
-        if(collision.gameObject.GetComponent<CannonBall>() != null)
+        // Balls hitting each other neither deal damage nor explode, and a ball that has hit
+        // already does neither again.
+        if(collision.gameObject.GetComponent<CannonBall>() != null || hit != null)
         {
             return;
         }

@@ -17,9 +17,13 @@ public class CannonballBoom : StateMachineBehaviour
 
     override public void OnStateUpdate(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
     {
-        // Follows the hit object so the explosion stays on it while it moves.
-        body.velocity = hit.GetComponent<Rigidbody2D>().velocity;
-        body.angularVelocity = hit.GetComponent<Rigidbody2D>().angularVelocity;
+        // Follows the hit object so the explosion stays on it while it moves; a hit with no body,
+        // or one that is gone, leaves the ball where it stopped.
+        if(hit != null && hit.GetComponent<Rigidbody2D>() != null)
+        {
+            body.velocity = hit.GetComponent<Rigidbody2D>().velocity;
+            body.angularVelocity = hit.GetComponent<Rigidbody2D>().angularVelocity;
+        }
     }
     override public void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
     {

@@ -45,7 +45,7 @@ public class ProximityEnemy : StateMachineBehaviour
     angle = Vector2.SignedAngle(animator.gameObject.transform.up, direction);
     // Firing band: with marginOfError 10, an angle of 85 lies between 80 and 100 and fires with
     // LaunchCannon(false).
-    if((angle >= 90f-marginOfError && angle <= 90f+marginOfError) || (angle <= -(90f-marginOfError) && angle >= -110f+marginOfError) ) 
+    if((angle >= 90f-marginOfError && angle <= 90f+marginOfError) || (angle <= -(90f-marginOfError) && angle >= -(90f+marginOfError)) ) 
     {   
         if(angle > 0)  
             enemy.LaunchCannon(false);

@@ -68,9 +68,9 @@ public class ShipController : MonoBehaviour
         body.AddForce(wind*2);
         if(vertical > 0){
             // Holding Space with the cooldown expired multiplies turning by 600 instead of 100;
-            // the 5-second cooldown is set only inside this branch, when GetKeyUp reports Space
-            // released.
-            if(Input.GetKey(KeyCode.Space) && CoupDeTurnTimer <= 0) {
+            // the 5-second cooldown is set only inside this branch, on the step that GetKeyUp
+            // reports Space released.
+            if((Input.GetKey(KeyCode.Space) || Input.GetKeyUp(KeyCode.Space)) && CoupDeTurnTimer <= 0) {
                 body.AddTorque(horizontal * -turnspeed*600 * Time.deltaTime);
                 if(Input.GetKeyUp(KeyCode.Space)){
                     CoupDeTurnTimer = 5f;
@@ -88,7 +88,9 @@ public class ShipController : MonoBehaviour
             } else {
                 body.AddRelativeForce(new Vector2(0, vertical * speed*1000 * Time.deltaTime) );
             }
-            sailingSFX.Play();
+            if(!sailingSFX.isPlaying){
+                sailingSFX.Play();
+            }
 
         }
         // Reverse input only pushes backward when the ship is already at rest on both axes.

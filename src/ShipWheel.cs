@@ -57,9 +57,10 @@ public class ShipWheel : MonoBehaviour
             if(Mathf.Abs(angleRotated) <= 1 ){
                 angleRotated = 0;
             } else
-            if((initialPositive && angleRotated <= 0) || (!initialPositive && angleRotated > 0) ) { 
+            // A step that would pass centre turns the wheel the rest of the way instead.
+            if(Mathf.Abs(angleRotated) <= rotateSpeed) { 
                 Debug.Log("HIT");
-                transform.Rotate(0, 0, -angleRotated);
+                transform.Rotate(0, 0, angleRotated);
                 angleRotated = 0;
             } else if(initialPositive){ 
                 // The wheel steps rotateSpeed degrees per frame toward zero; rotateSpeed 5 and

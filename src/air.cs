@@ -36,6 +36,7 @@ public class air : MonoBehaviour
                 // Decrementing airCount before Destroy frees a slot for OceanicWorld to spawn
                 // another bubble.
                 OceanicWorld.airCount--;
+                created = false;
                 Destroy(this.gameObject);
             }
         }

@@ -43,8 +43,8 @@ public class bowShotPosition : StateMachineBehaviour
         }
 
         timer -= Time.deltaTime;
-        // Keeps moving until the offset on the sliding axis is under 0.1.
-        if (isVert && Mathf.Abs(direction.x) >= .1f || !isVert && Mathf.Abs(direction.y) >= .1f) {
+        // Keeps moving until the offset on the sliding axis is under 0.1, or the timer runs out.
+        if (timer > 0 && (isVert && Mathf.Abs(direction.x) >= .1f || !isVert && Mathf.Abs(direction.y) >= .1f)) {
             rb.AddForce(enemyDirection * enemy.speed * 1.5f);
 
             animator.SetFloat("Look X", enemyDirection.x);

@@ -8,6 +8,7 @@ namespace Characters
         {
             private FSMRocketController rocket;
             private int ghostColorChangeCounter;
+            private bool specialOver;
 
             override public void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
             {
@@ -18,6 +19,7 @@ namespace Characters
                 Debug.Log("In special move");
             
                 ghostColorChangeCounter = 0;
+                specialOver = false;
             }
 
             override public void OnStateUpdate(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
@@ -60,9 +62,11 @@ namespace Characters
                     rocket.enemySprite.color = new Color(1.0f, 1.0f, 1.0f, BASETRANS);
                 }
 
-                // Ends the move once either timer is used up, then leaves the state by trigger.
-                if(rocket.specialTimer <= 0f || rocket.absorbTimer <= 0f)
+                // Ends the move once, when either timer is used up, then leaves the state by
+                // trigger; the state may still update until the transition is done.
+                if(!specialOver && (rocket.specialTimer <= 0f || rocket.absorbTimer <= 0f))
                 {
+                    specialOver = true;
                     Debug.Log("Special done");
                     Characters.SpecialMoves.SpecialMoveChoose(rocket.absorbState, animator.gameObject, true);
                     animator.SetTrigger("SpecialOver");

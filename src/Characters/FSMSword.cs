@@ -31,6 +31,8 @@ namespace Characters{namespace Rocket{
             // The cooldown starts only when the swing ends, not when it starts.
             rocket.isCooldown = true;
             rocket.cooldownTimer = cooldown;
+            // Reduces speed of the FSM Rocket once for the whole cooldown.
+            rocket.speed /= rocket.cooldownSpeedDecreaseFactor;
         }
     }
 }}

@@ -48,7 +48,7 @@ namespace freeBattleTEST
             foreach (var attack in enemy.attackList)
             {
                 float distanceToTarget = Vector2.Distance(enemy.target.transform.position, animator.gameObject.transform.position);
-                float angleToTarget = Vector3.Angle(target.transform.position - animator.gameObject.transform.position, direction);
+                float angleToTarget = Vector3.Angle(enemy.lookDir, direction);
                 
                 //attackList must be sorted from smallest to largest attackRadius for this to work
                 if(distanceToTarget <= attack.attackRadius && angleToTarget <= attack.attackAngle && !attack.cooldown.cooldownActive)

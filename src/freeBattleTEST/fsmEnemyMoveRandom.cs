@@ -41,11 +41,12 @@ namespace freeBattleTEST
 
             foreach (var player in allPlayers)
             {
-                // The cone is measured from walkDir, the movement heading, not from lookDir.
+                // The cone is measured from walkDir, the movement heading, not from lookDir; before
+                // the first heading is picked there is no cone.
                 float angle = Vector3.Angle(player.transform.position - animator.gameObject.transform.position, walkDir);
                 float distance = Vector2.Distance(animator.gameObject.transform.position, player.transform.position);
 
-                if (angle <= enemy.searchAngle && distance <= enemy.searchRadius)
+                if (walkDir != Vector2.zero && angle <= enemy.searchAngle && distance <= enemy.searchRadius)
                 {
                     detectedPlayers.Add(player);
                 }

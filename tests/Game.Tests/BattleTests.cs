@@ -87,7 +87,10 @@ public class BattleTests
     public void TheGruntWaitsWhileTheHeroIsMidAttack()
     {
         Load("battle");
-        Assert.True(Until(() => State("Grunt") == "Chase", 1000));
+        Run("1");
+        Vector2 sight = (Vector2)Find("Grunt").transform.position + Grunt.lookDir * 3;
+        Place("Hero", sight.x, sight.y);
+        Assert.True(Until(() => State("Grunt") == "Chase", 3));
         Hero.activeAtk = Hero.attackList[0];
         Run("2");
         Vector3 held = Find("Grunt").transform.position;

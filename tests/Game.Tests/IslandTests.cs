@@ -64,6 +64,7 @@ public class IslandTests
     public void SwordHitsTakeAtkOffTheShipUntilItIsAbsorbableThenDestroyed()
     {
         Load("island");
+        Player.cooldownSpeedDecreaseFactor = 2;
         Run("1 C", "2");
         Assert.Equal("Sword", State(Rocket));
         Place(Ship, 0.9f, 0);
@@ -73,10 +74,12 @@ public class IslandTests
         Assert.Equal(Color.red, Get<SpriteRenderer>(Ship).color);
         Run("20");
         Assert.Equal(Color.grey, Get<SpriteRenderer>(Rocket).color);
+        Assert.Equal(2, Player.speed);
         Place(Ship, 20, 0);
         Run("60");
         Assert.False(Enemy.isInvincible);
         Assert.Equal(Color.white, Get<SpriteRenderer>(Rocket).color);
+        Assert.Equal(4, Player.speed);
         Strike();
         Assert.Equal(1, Enemy.health);
         Assert.Equal(Color.yellow, Get<SpriteRenderer>(Ship).color);
@@ -193,6 +196,12 @@ public class IslandTests
         Player.isInvincible = true;
         Run("20");
         Assert.Equal(new Vector3(5, 0), Find(Ship).transform.position);
+
+        Find("Rock").tag = "Untagged";
+        GameObject clear = Object.Instantiate(Find(Ship), new Vector3(-10, 10), Quaternion.identity);
+        Player.isInvincible = false;
+        Run("20");
+        Assert.Equal(new Vector3(-10, 10), clear.transform.position);
     }
 
     [Fact]
@@ -247,6 +256,13 @@ public class IslandTests
         Assert.Equal(8, Player.currentHealth);
         Run("1");
         Assert.Equal(0, Count("Arrow(Clone)"));
+
+        Assert.True(Until(() => State("Bow Man") == "Chase", 300));
+        Get<Rigidbody2D>("Bow Man").bodyType = Get<Rigidbody2D>(Rocket).bodyType = RigidbodyType2D.Static;
+        Vector3 archer = Find("Bow Man").transform.position;
+        Place(Rocket, archer.x + 3, archer.y + 4);
+        Assert.True(Until(() => State("Bow Man") == "Aim", 300));
+        Assert.True(Until(() => State("Bow Man") == "Shot", 160));
     }
 
     [Fact]

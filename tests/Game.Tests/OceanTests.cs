@@ -60,6 +60,10 @@ public class OceanTests
         Run("20 Vertical=1 Horizontal=1 Space");
         Assert.True(turned < straight - 5);
         Assert.True(ShipBody.angularVelocity < turned - 5);
+
+        // Letting Space go starts its cooldown: held again at once, it turns no harder.
+        float Again(string last) { Load("ocean"); Run("20 Vertical=1 Horizontal=1 Space", "1 Vertical=1", last); return ShipBody.angularVelocity; }
+        Assert.True(Again("20 Vertical=1 Horizontal=1 Space") > Again("20 Vertical=1 Horizontal=1") - 5);
     }
 
     [Fact]
@@ -149,6 +153,15 @@ public class OceanTests
         Assert.Equal("Boom", ball.GetComponent<Animator>().CurrentState);
         Assert.True(ball.GetComponent<AudioSource>().isPlaying);
         Assert.True(Until(() => Count("Cannonball(Clone)") == 0, 40));
+
+        Enemy.currentHealth = 4;
+        Run("50");
+        target = ship.position + ship.right * 5;
+        Place("Enemy Ship", target.x, target.y);
+        Run("1 Q");
+        Assert.True(Until(() => Find("Enemy Ship") == null, 30));
+        Assert.True(Until(() => Count("Cannonball(Clone)") == 0, 40));
+        Assert.False(Logged("Exception"));
     }
 
     [Fact]
@@ -222,7 +235,9 @@ public class OceanTests
         Assert.Equal(0, boat.turnMagnitude);
         Run("5 Horizontal=1");
         Assert.Equal(-25f / 90, boat.turnMagnitude, 3);
-        Run("30");
+        Run("30", "1 Horizontal=0.6", "5");
+        Assert.Equal(0, boat.turnMagnitude);
+        Assert.Equal(0, Vector2.SignedAngle(new Vector2(0, 1), Find("Wheel").transform.up), 3);
         Vector3 start = Find("Boat").transform.position;
         Run("50 Vertical=1 Horizontal=1");
         Assert.True(Find("Boat").transform.position.y < start.y - 1);

@@ -82,7 +82,7 @@ public class WorkshopTests
         Color first = Get<SpriteRenderer>("Rocket").color;
         Run("1");
         Assert.NotEqual(first, Get<SpriteRenderer>("Rocket").color);
-        Assert.True(X > 0);
+        Assert.True(X < 0);
         Run("send Rocket ChangeHealth -3 1,0");
         Assert.Equal(7, Player.health);
         Run("100");

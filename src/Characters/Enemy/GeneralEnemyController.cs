@@ -128,9 +128,9 @@ namespace Characters.Enemy
             }
             Vector2 objective = (player.transform.position - transform.position);
 
-            // With no obstacles, the direct direction to the player is returned, and the
-            // searchRange check below does not apply.
-            if(obstacles.Length == 0)
+            // With no obstacles and the player in searchRange, the direct direction to the player
+            // is returned.
+            if(obstacles.Length == 0 && objective.magnitude <= this.searchRange)
             {
                 return objective.normalized;
             }

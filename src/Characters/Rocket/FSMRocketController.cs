@@ -105,12 +105,10 @@ namespace Characters.Rocket
         private void checkCooldown()
         {
             // While isCooldown is set, each call greys the sprite and reduces cooldownTimer. The
-            // call that takes the timer to zero or below restores the base colour and clears the
-            // flag.
+            // call that takes the timer to zero or below restores the speed and the base colour
+            // and clears the flag.
             if(isCooldown)
             {
-                // Reduces speed of the FSM Rocket when it is in cooldown.
-                this.speed /= cooldownSpeedDecreaseFactor;
                 this.cooldownTimer -= Time.deltaTime;
                 this.sprite.color = Color.grey;
                 if(cooldownTimer <= 0)
@@ -193,10 +191,10 @@ namespace Characters.Rocket
             // always draws behind the rocket's sprite.
             this.enemySprite.sortingOrder = this.sprite.sortingOrder - 6;
             this.enemySprite.color = new Color(1, 1, 1, 0.75f);
-            // The ghost is placed before the timer is set, so the first colour choice in
-            // setGhostPosition uses the absorbTimer value left from any earlier absorb.
-            this.setGhostPosition();
+            // The timer is set before the ghost is placed, so the first colour choice in
+            // setGhostPosition uses the new absorb's time.
             this.absorbTimer = absorbTimeLimit;
+            this.setGhostPosition();
         }
 
         /// <summary>

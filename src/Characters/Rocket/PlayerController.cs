@@ -71,8 +71,8 @@ namespace Characters.Rocket
         private bool isHit;
         private float hitTimer;
         /// <summary>
-        /// Negative by default. ChangeHealth stores the negated direction, so the two signs cancel
-        /// and the recoil moves along damagePos's own normalised direction at 6 units per second.
+        /// Negative by default. ChangeHealth stores the direction from the rocket to damagePos, so
+        /// the recoil moves away from damagePos at 6 units per second.
         /// </summary>
         public float hitRecoil = -6f;
         private Vector2 damageRoll;
@@ -281,7 +281,7 @@ namespace Characters.Rocket
                 // cooldown.
                 if(absorbTimer <= 0)
                 {
-                    absorbState = 0;
+                    absorb(0);
                     atkTimer = 0;
                 }
                 this.stoneManActive = false;
@@ -327,14 +327,13 @@ namespace Characters.Rocket
             }
             else if(!atkActive && !isCoolDown)
             {
-                // C and Q are both checked in the same frame, so pressing both starts a roll and
-                // then runs stateSetup.
+                // C is checked before Q, so pressing both in the same frame starts only the roll.
                 if(Input.GetKeyDown(KeyCode.C))
                 {
                     rollAttack();
                     this.enemyHit = false;
                 }
-                if(Input.GetKeyDown(KeyCode.Q))
+                else if(Input.GetKeyDown(KeyCode.Q))
                 {
                     Debug.Log(this.absorbState);
                     stateSetup();
@@ -493,7 +492,7 @@ namespace Characters.Rocket
                 isHit = true;
                 // damageRoll also sets the Look parameters on the next lines, so the hit animation
                 // faces along damageRoll.
-                this.damageRoll = -damagePos.normalized;
+                this.damageRoll = -(position - damagePos).normalized;
                 // Makes sure to get out of rolling attack.
                 cooldown = 0;
                 animator.SetFloat("Look X", this.damageRoll.x);
