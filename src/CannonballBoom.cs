@@ -19,10 +19,11 @@ public class CannonballBoom : StateMachineBehaviour
     {
         // Follows the hit object so the explosion stays on it while it moves; a hit with no body,
         // or one that is gone, leaves the ball where it stopped.
-        if(hit != null && hit.GetComponent<Rigidbody2D>() != null)
+        Rigidbody2D hitBody = hit != null ? hit.GetComponent<Rigidbody2D>() : null;
+        if(hitBody != null)
         {
-            body.velocity = hit.GetComponent<Rigidbody2D>().velocity;
-            body.angularVelocity = hit.GetComponent<Rigidbody2D>().angularVelocity;
+            body.velocity = hitBody.velocity;
+            body.angularVelocity = hitBody.angularVelocity;
         }
     }
     override public void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
