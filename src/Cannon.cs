@@ -29,7 +29,7 @@ public class Cannon : MonoBehaviour
         {
             localCannonPos = (transform.localPosition.x > 0 ? 2 : 3);
         }
-        isRight = (transform.localPosition.x > 0 ? true : false);
+        isRight = transform.localPosition.x > 0;
         body = GetComponent<Rigidbody2D>();
         cooldownTimer = 0;
         sprite = GetComponent<SpriteRenderer>();

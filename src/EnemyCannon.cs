@@ -16,7 +16,7 @@ public class EnemyCannon : MonoBehaviour
     private void Start()
     {
         // A cannon right of the ship's centre fires to the right.
-        isRight = (transform.localPosition.x > 0 ? true : false);
+        isRight = transform.localPosition.x > 0;
         body = GetComponent<Rigidbody2D>();
         cooldownTimer = 0;
         sprite = GetComponent<SpriteRenderer>();

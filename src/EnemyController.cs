@@ -24,8 +24,8 @@ public class EnemyController : MonoBehaviour
     public string EnemyName;
     
 
-    public bool isInvincible { get; set; } = new bool();
-    public bool canAttack { get; set; } = new bool();
+    public bool isInvincible { get; set; }
+    public bool canAttack { get; set; }
     float currentHealth { get; set; }
 
 
@@ -34,7 +34,7 @@ public class EnemyController : MonoBehaviour
     public GameObject[] players { get; set; }
 
 
-    public bool atkActive { get; set; } = new bool();
+    public bool atkActive { get; set; }
     public float atk { get; set; }
   
     

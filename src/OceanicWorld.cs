@@ -43,12 +43,10 @@ public class OceanicWorld : MonoBehaviour
         }
     }
     private Vector2 airSpawnLocation(){
-        Vector2 spawnLocation;
-        spawnLocation = new Vector2();
-        spawnLocation = player.transform.position;
+        Vector2 spawnLocation = player.transform.position;
         // Subtracting the normalized wind places the spawn upwind so the wind carries the bubble
         // toward the player; wind (300,0) with distance 20 puts it 20 units to the player's left.
-        spawnLocation -= wind.normalized * (float)creationDistance;
+        spawnLocation -= wind.normalized * creationDistance;
         // The int overload of Random.Range excludes its upper bound, so jitter runs from
         // -variability to variability-1.
         spawnLocation.x += Random.Range(-variability, variability);

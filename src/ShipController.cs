@@ -54,7 +54,7 @@ public class ShipController : MonoBehaviour
         
         // The cross product magnitude is zero when forward and wind are parallel or opposite, so
         // no weathervane torque is applied then.
-        if(!Mathf.Approximately(Vector3.Cross(wind, transform.up).magnitude ,0f)){
+        if(!Mathf.Approximately(cross.magnitude ,0f)){
             if(Vector2.SignedAngle(transform.up, wind)<0){
                 // A negative signed angle means the wind lies clockwise of forward, and negative
                 // (clockwise) torque turns the bow into it; a quarter of the wind's magnitude sets

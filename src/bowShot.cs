@@ -19,9 +19,8 @@ public class bowShot : StateMachineBehaviour
         attackDict = enemyController.attack;
 
 
-        attacks currAttack;
         // Throws if the attack dictionary has no "shot" entry, which only Bow Man gets.
-        currAttack = attackDict["shot"];
+        attacks currAttack = attackDict["shot"];
         
         currAttack.active = true;
         sprite = animator.gameObject.GetComponent<SpriteRenderer>();

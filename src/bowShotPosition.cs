@@ -25,7 +25,7 @@ public class bowShotPosition : StateMachineBehaviour
     public override void OnStateUpdate(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
     {
 
-        Vector2 direction = (Vector2)((Vector3)memory["Rocket Pos"] - (animator.gameObject.transform.position));
+        Vector2 direction = (Vector3)memory["Rocket Pos"] - animator.gameObject.transform.position;
         Rigidbody2D rb = animator.GetComponent<Rigidbody2D>();
 
 

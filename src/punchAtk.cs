@@ -16,9 +16,8 @@ public class punchAtk : StateMachineBehaviour
         attackDict = enemyController.attack;
         
        
-        attacks currAttack;
         // Throws if the enemy's dictionary has no "punch" entry.
-        currAttack = attackDict["punch"];
+        attacks currAttack = attackDict["punch"];
         currAttack.active = true;
         // The damage stored here is what OnCollisionEnter2D deals to the player.
         enemyController.atk = currAttack.atk;
