@@ -22,8 +22,7 @@ public class EnemyShipChasing : StateMachineBehaviour
         body = animator.gameObject.GetComponent<Rigidbody2D>();
         movespeed = enemy.speed;
         turnspeed = enemy.turnspeed;
-        RocketShip = enemy.RocketShip; ;
-        movespeed = enemy.speed;
+        RocketShip = enemy.RocketShip;
         wind = OceanicWorld.wind;
         timer = 20f;
         proximityDistance = enemy.proximityDistance;

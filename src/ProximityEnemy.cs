@@ -28,10 +28,8 @@ public class ProximityEnemy : StateMachineBehaviour
     movespeed = enemy.speed;
     turnspeed = enemy.turnspeed;
     RocketShip = enemy.RocketShip; 
-    movespeed = enemy.speed;
     wind = OceanicWorld.wind;
     marginOfError = enemy.marginOfError;
-    proximityDistance = enemy.proximityDistance;
     }
 
    override public void OnStateUpdate(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)

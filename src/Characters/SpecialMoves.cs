@@ -4,7 +4,6 @@
  * special as active and sets specialTimer to 10, and removing it reverses all four. Other state
  * values do nothing.
  */
-using Characters.Enemy;
 using Characters.Rocket;
 using UnityEngine;
 
@@ -38,7 +37,6 @@ namespace Characters
         private static void stoneManActivate(GameObject caller)
         {
             FSMRocketController playerController = caller.GetComponent<FSMRocketController>();
-            GeneralEnemyController enemyController = caller.GetComponent<GeneralEnemyController>();
 
             // Only callers that have an FSMRocketController are affected.
             if (playerController != null)
@@ -53,7 +51,6 @@ namespace Characters
         private static void stoneManRemove(GameObject caller)
         {
             FSMRocketController playerController = caller.GetComponent<FSMRocketController>();
-            GeneralEnemyController enemyController = caller.GetComponent<GeneralEnemyController>();
 
             if (playerController != null)
             {
