@@ -17,7 +17,6 @@ public class Sail : MonoBehaviour
     void Start()
     {
         body = GetComponent<Rigidbody2D>();
-        SpriteRenderer sprite = GetComponent<SpriteRenderer>();
         body.centerOfMass = transform.localPosition;
         initialPos = transform.localPosition;
     }
@@ -31,15 +30,14 @@ public class Sail : MonoBehaviour
         // Resetting the local position every step undoes any drift from the sail's own
         // Rigidbody2D, leaving only its rotation free.
         transform.localPosition = initialPos;
-        Vector2 wind = OceanicWorld.wind;
-        float verticalTwo = Input.GetAxis("Horizontal");
+        float horizontal = Input.GetAxis("Horizontal");
         float signedAngle = Vector2.SignedAngle(transform.up, transform.parent.up);
         if(Input.GetKey(KeyCode.Space)){
             body.freezeRotation = true;
         } else {
             body.freezeRotation = false;
         }
-        body.AddTorque(verticalTwo * -10f  * Time.deltaTime *sailScale );
+        body.AddTorque(horizontal * -10f  * Time.deltaTime *sailScale );
         moveBoat();
         // Depending on the quadrant, the sail is rotated so that its right axis (or its left axis
         // in this branch) lines up with the parent's right axis.
@@ -62,7 +60,7 @@ public class Sail : MonoBehaviour
         // Degrees are converted to radians for Mathf.Sin and Mathf.Cos; at 90 degrees Fwind is the
         // full wind and Flift is zero.
         Vector2 Fwind = OceanicWorld.wind * Mathf.Sin((Mathf.PI/180) * angle);
-        Vector2 Flift = new Vector2();
+        Vector2 Flift;
         if(signedAngle < 0){
             // Lift is the wind rotated 90 degrees, clockwise when the signed angle is negative and
             // counter-clockwise otherwise.

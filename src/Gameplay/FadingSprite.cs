@@ -31,18 +31,18 @@ namespace Gameplay
         private void OnTriggerEnter2D(Collider2D other)
         {
             // Keeps the RGB values and replaces only the alpha.
-            Color msg = new Color(spriteRenderer.color.r, spriteRenderer.color.g, spriteRenderer.color.b,0.3f);
+            Color color = new Color(spriteRenderer.color.r, spriteRenderer.color.g, spriteRenderer.color.b,0.3f);
             targetAlpha = 0.5f;
-            spriteRenderer.color = msg;
+            spriteRenderer.color = color;
         }
 
         private void OnTriggerExit2D(Collider2D other)
         {
             // Any one collider leaving restores full opacity, even if other colliders still
             // overlap.
-            Color msg = new Color(spriteRenderer.color.r, spriteRenderer.color.g, spriteRenderer.color.b,1f);
+            Color color = new Color(spriteRenderer.color.r, spriteRenderer.color.g, spriteRenderer.color.b,1f);
             targetAlpha = 1f;
-            spriteRenderer.color = msg;
+            spriteRenderer.color = color;
         }
     }
 }

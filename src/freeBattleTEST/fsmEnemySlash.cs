@@ -12,18 +12,18 @@ namespace freeBattleTEST
     {
         private enemyController enemy;
         private GameObject slash;
-        private BoxCollider2D boxCollider2;
+        private BoxCollider2D boxCollider;
 
         private Rigidbody2D rigidbody2D;
 
         public override void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
         {
             enemy = animator.gameObject.GetComponent<enemyController>();
-            boxCollider2 = animator.gameObject.GetComponent<BoxCollider2D>();
+            boxCollider = animator.gameObject.GetComponent<BoxCollider2D>();
             rigidbody2D = animator.gameObject.GetComponent<Rigidbody2D>();
 
             // Clones the scene object named "Slash" as a child of the enemy, placed along lookDir.
-            slash = GameObject.Find("Slash").GetComponent<Slash>().createSlash(Color.red, boxCollider2, enemy.lookDir, animator.gameObject.transform);
+            slash = GameObject.Find("Slash").GetComponent<Slash>().createSlash(Color.red, boxCollider, enemy.lookDir, animator.gameObject.transform);
 
             rigidbody2D.mass *= 10;
 

@@ -12,16 +12,16 @@ namespace freeBattleTEST
     {
         private playerController player;
         private GameObject slash;
-        private BoxCollider2D boxCollider2;
+        private BoxCollider2D boxCollider;
         private Rigidbody2D rigidbody2D;
         public override void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
         {
             rigidbody2D = animator.gameObject.GetComponent<Rigidbody2D>();
             rigidbody2D.mass *= 10;
             
-            boxCollider2 = animator.gameObject.GetComponent<BoxCollider2D>();
+            boxCollider = animator.gameObject.GetComponent<BoxCollider2D>();
             player = animator.gameObject.GetComponent<playerController>();
-            slash = GameObject.Find("Slash").GetComponent<Slash>().createSlash(Color.blue, boxCollider2, player.lookDir, animator.transform);
+            slash = GameObject.Find("Slash").GetComponent<Slash>().createSlash(Color.blue, boxCollider, player.lookDir, animator.transform);
         }
 
         public override void OnStateUpdate(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
