@@ -12,7 +12,7 @@ public class VillageTests
 
     static FSMRocketController Player => Get<FSMRocketController>(Rocket);
     static DialogueManager Manager => Get<DialogueManager>("Dialogue");
-    static string Shown => Get<DialogueManager>("Dialogue").dText.text;
+    static string Shown => Manager.dText.text;
 
     static void Talk()
     {
